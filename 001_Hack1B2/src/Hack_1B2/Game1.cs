@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -48,7 +47,7 @@ namespace Hack_1B2
 
       Credit1 = new MainMenuComponent.Credits(this);
 
-      this.Exiting += new EventHandler(Hack_1_Exiting);
+      this.Exiting += new EventHandler<ExitingEventArgs>(Hack_1_Exiting);
 
       Components.Add(Credit1);
       // The credits screen raises CreditsExc when it closes. Which of these two is attached

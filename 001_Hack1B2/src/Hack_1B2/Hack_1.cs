@@ -5,7 +5,6 @@ using System.Linq;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using MainMenuComponent;
@@ -71,7 +70,7 @@ namespace Hack_1B2
             Menu1.OnMenuItemClick += new MainMenuComponent.MainMenu.MenuItemHandler(Menu1_OnMenuItemClick);
 
             Credit1 = new Credits(this);
-            this.Exiting += new EventHandler(Hack_1_Exiting);
+            this.Exiting += new EventHandler<ExitingEventArgs>(Hack_1_Exiting);
             Components.Add(Credit1);
             MenuReturn = new Credits.ExitCredits(ReturnToMenu);
             GoToGame = new Credits.ExitCredits(StartGame);

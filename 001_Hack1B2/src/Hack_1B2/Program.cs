@@ -9,7 +9,7 @@ namespace Hack_1B2
       // Exceptions from the constructor and Dispose are caught by this outer block, and those from
       // Run by the inner one, so the process ends without an error report.
       try {
-        using (Game1 game = new Game1( ))
+        using (Hack_1 game = new Hack_1( ))
           try {
             game.Run( );
           } catch {}

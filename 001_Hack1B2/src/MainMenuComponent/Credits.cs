@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using MainMenuComponent.Common;
@@ -270,7 +269,7 @@ namespace MainMenuComponent
                     Tint += 1;
                 }
                 //use the tint to fade the creditfont in and out
-                TitleColor = new Color(255, 255, 255, (byte)Tint);
+                TitleColor = new Color(255, 255, 255, (int)(byte)Tint);
             }
 
             base.Update(gameTime);
@@ -399,7 +398,7 @@ namespace MainMenuComponent
                         TitleVertCenter = ScreenHeight;
                     }
                     TitleHorzCenter = (ScreenWidth / 2) - (CreditMapTexture.Width / 2);
-                    TitleColor = new Color(255, 255, 255, (byte)1);
+                    TitleColor = new Color(255, 255, 255, (int)(byte)1);
                     Tint = 1;
                 }
             }

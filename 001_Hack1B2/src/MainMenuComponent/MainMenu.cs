@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
-using Microsoft.Xna.Framework.Storage;
 using BitmapFontClass;
 namespace MainMenuComponent
 {
@@ -371,9 +370,7 @@ namespace MainMenuComponent
                     ButtonBatch.Draw(background, new Rectangle(0, 0, Game.Window.ClientBounds.Width, Game.Window.ClientBounds.Height), Color.White);
                     // These render states are set inside Begin/End, so the next SpriteBatch.Begin
                     // may reset them.
-                    GraphicsDevice.RenderState.AlphaBlendEnable = true;
-                    GraphicsDevice.RenderState.SourceBlend = Blend.SourceAlpha;
-                    GraphicsDevice.RenderState.DestinationBlend = Blend.InverseSourceAlpha;
+                    GraphicsDevice.BlendState = BlendState.NonPremultiplied;
                     ButtonBatch.End();
                 }
 

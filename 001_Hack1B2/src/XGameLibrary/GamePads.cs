@@ -3,7 +3,6 @@ using System;
 
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.GamerServices;
 
 using XGameLibrary;
 using Microsoft.Xna.Framework.Input;
