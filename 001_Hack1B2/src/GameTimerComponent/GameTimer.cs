@@ -2,7 +2,6 @@ using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
-using Microsoft.Xna.Framework.GamerServices;
 using Microsoft.Xna.Framework.Graphics;
 using Microsoft.Xna.Framework.Input;
 using Microsoft.Xna.Framework.Media;
@@ -10,6 +9,8 @@ using XNAFontClass;
 
 namespace GameTimerComponent
 {
+  public delegate void TimerEvent();
+
   /// <summary>
   /// A countdown clock drawn as mm:ss plus two millisecond digits. It starts disabled and hidden,
   /// and the owner turns it on.

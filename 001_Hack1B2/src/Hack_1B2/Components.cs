@@ -511,6 +511,7 @@ namespace Hack_1B2
         textureslist.Add("Connection", "Components/Connection");
         textureslist.Add("zBeam", "Components/zbeam");
         textureslist.Add("Light-2_sm", "Components/Light-2_sm");
+        textureslist.Add("LaserDot", "Components/LaserDot");
       }
 
       public string Texture(string TextureName) {
