@@ -239,7 +239,7 @@ namespace MainMenuComponent
 
                 Buttons[i].ButtonLocation = new Vector2(itemX, itemY);
                 Buttons[i].FontLocation = new Vector2(fontX, fontY);
-                Buttons[i].sFont = sFont;
+                Buttons[i].Font = Font;
                 Buttons[i].ButtonRect = new Rectangle(itemX, itemY, Buttons[i].ButtonWidth, Buttons[i].ButtonHeight); // For Highlighting
 
                 // The click handler is added each time this method runs, so calling Start again
@@ -263,9 +263,11 @@ namespace MainMenuComponent
             #region Get Bitmap Font
             if (FontPath != "")
                 {   
-                    // Any non-empty FontPath loads the same SpriteFont, and the path value itself
-                    // is not used.
+                    // Any non-empty FontPath loads the same SpriteFont; the buttons' labels are
+                    // drawn with the bitmap font FontPath names.
                     sFont = content.Load<SpriteFont>(@"Content\Fonts\Courier New");
+                    Font = new BitmapFont(content, FontPath);
+                    Font.Reset(ButtonBatch);
 
                 }
             #endregion
@@ -399,6 +401,9 @@ namespace MainMenuComponent
         #region Button Click Event Handling
         public void MainMenu_ButtonClick(object sender, Common.Button b)
         {
+            // The click is used up here, so a menu shown again before its next Update does not
+            // replay it.
+            IsClicked = false;
             if (OnMenuItemClick != null)
                 OnMenuItemClick(this, b);
         }
