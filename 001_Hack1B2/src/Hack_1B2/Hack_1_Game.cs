@@ -378,7 +378,7 @@ namespace Hack_1B2
         }
         public void HandleComponentClick(inGameComponent inc)
         {
-            bool Safe = true;
+            bool Safe = inc.TestState != ComponentTestState.Live;
             // Only untested nodes are rolled. A node already marked Safe stays safe. A node
             // already marked Live skips the roll, so it is treated as live again.
             if (inc.TestState == ComponentTestState.NotTested)
