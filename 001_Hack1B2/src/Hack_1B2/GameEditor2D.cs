@@ -124,9 +124,9 @@ namespace Hack_1B2
                     // A fresh list is passed by ref so LoadMap fills an empty list rather than
                     // appending to the old layers.
                     CurrentlyEditingMap = new List<EditingMap>(); // Force a reset
-                    // Only initMapSave subscribes SaveComponent, and it is not called here, so the
-                    // reloaded layer has no Save handler attached.
+                    // The reloaded layer gets the Save handler initMapSave gave the first one.
                     MapManager.LoadMap(_content, ref CurrentlyEditingMap, this);
+                    CurrentlyEditingMap[CurrentlyEditingLayer].Save += new SaveEventHandler(SaveComponent);
 
                 }
             }
