@@ -130,6 +130,7 @@ namespace Hack_1B2
                 this.Exit();
 
             // Back on pad one exits. All components update through base.Update.
+            Audio1.Update();
             base.Update(gameTime);
         }
 
