@@ -33,7 +33,6 @@ namespace Hack1B2.Tests
         {
             Directory.SetCurrentDirectory(home);
             Directory.Delete(folder, true);
-            game.Dispose();
         }
 
         void Press(float x, float y, bool right = false)

@@ -13,7 +13,9 @@ using Xunit;
 namespace Hack1B2.Tests
 {
     /// <summary>
-    /// Starts the program's own Hack_1 and reaches the parts it joins.
+    /// Starts the program's own Hack_1 and reaches the parts it joins. Every game is kept alive
+    /// and undisposed: disposing one shuts MonoGame's sound down for the rest of the process, and
+    /// finalizing one releases its window from the wrong thread.
     /// </summary>
     static class TestGame
     {
@@ -21,12 +23,13 @@ namespace Hack1B2.Tests
 
         public static readonly GameTime Frame = new GameTime(TimeSpan.Zero, TimeSpan.FromSeconds(1 / 60.0));
 
+        static readonly List<Hack_1> Games = new List<Hack_1>();
+
         public static Hack_1 Start()
         {
             Hack_1 game = new Hack_1();
+            Games.Add(game);
             game.RunOneFrame();
-            // The clock is only loaded once a round adds it; a finalizer must not unload it.
-            GC.SuppressFinalize(game.CurrGT);
             return game;
         }
 
