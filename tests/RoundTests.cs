@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Hack1B2.Tests
@@ -69,6 +70,21 @@ namespace Hack1B2.Tests
             Assert.Equal(GameState.GameLost, State(round));
             TestGame.Elapse(game, 5);
             Assert.Same(TestGame.Get<Texture2D>(round, "Result_Fail"), TestGame.Get<Texture2D>(round, "ResultScreen"));
+            TestGame.Elapse(game, 10);
+            Assert.False(round.Enabled || round.Visible);
+            Assert.True(TestGame.Get<MainMenu>(game, "Menu1").Enabled);
+        }
+
+        [Fact]
+        public void EscapeInTheLeadInLosesAndReturnsToTheMenu()
+        {
+            Hack_1 game = TestGame.Start();
+            Hack_1_Game round = TestGame.StartRound(game);
+            TestGame.Key(Keys.Escape, true);
+            round.Update(TestGame.Frame);
+            TestGame.Key(Keys.Escape, false);
+            TestGame.Elapse(game, 5);
+            Assert.Equal(GameState.Result, State(round));
             TestGame.Elapse(game, 10);
             Assert.False(round.Enabled || round.Visible);
             Assert.True(TestGame.Get<MainMenu>(game, "Menu1").Enabled);

@@ -726,6 +726,7 @@ namespace Hack_1B2
             ResultScreen = Result_Fail;
             Enabled = false;
             GT.Visible = false;
+            GT.TimesUp -= DisplayStart;
             GT.TimesUp -= GameRunning;
             GT.StartTimer(new TimeSpan(0, 0, 5));
             GT.TimesUp += ShowResults;
