@@ -5,7 +5,6 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
-using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Hack1B2.Tests
@@ -80,9 +79,7 @@ namespace Hack1B2.Tests
         {
             Hack_1 game = TestGame.Start();
             Hack_1_Game round = TestGame.StartRound(game);
-            TestGame.Key(Keys.Escape, true);
-            round.Update(TestGame.Frame);
-            TestGame.Key(Keys.Escape, false);
+            TestGame.Escape(round);
             TestGame.Elapse(game, 5);
             Assert.Equal(GameState.Result, State(round));
             TestGame.Elapse(game, 10);

@@ -65,12 +65,12 @@ namespace Hack1B2.Tests
         }
 
         /// <summary>
-        /// Escape held for one Update of the credits component, as a player leaves a screen.
+        /// Escape held for one Update of a component, as a player leaves a screen or a round.
         /// </summary>
-        public static void Escape(Credits credits)
+        public static void Escape(GameComponent component)
         {
             Key(Keys.Escape, true);
-            credits.Update(Frame);
+            component.Update(Frame);
             Key(Keys.Escape, false);
         }
 
