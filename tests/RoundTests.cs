@@ -5,6 +5,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
+using Microsoft.Xna.Framework.Input;
 using Xunit;
 
 namespace Hack1B2.Tests
@@ -132,16 +133,19 @@ namespace Hack1B2.Tests
         }
 
         [Theory]
-        [InlineData(200, 100, 208, 350, 0)]
-        [InlineData(100, 400, 450, 395, 90)]
-        [InlineData(100, 100, 300, 200, -1)]
-        public void ALinkRunsAlongTheLargerAxisOnlyBetweenPiecesInLine(float x1, float y1, float x2, float y2, int degrees)
+        [InlineData(200, 100, 208, 350, 0, false)]
+        [InlineData(100, 400, 450, 395, 90, false)]
+        [InlineData(100, 100, 300, 200, -1, false)]
+        [InlineData(100, 100, 400, 100, -1, true)]
+        public void ALinkRunsAlongTheLargerAxisOnlyBetweenPiecesInLineWithNoPieceBetween(float x1, float y1, float x2, float y2, int degrees, bool pieceBetween)
         {
             Hack_1 game = TestGame.Start();
             Hack_1_Game round = TestGame.StartRound(game);
             TestGame.Elapse(game, 8);
             Map board = Board(round);
             board.BoardComponents.Clear();
+            if (pieceBetween)
+                Piece(board, (x1 + x2) / 2, (y1 + y2) / 2, ComponentClassTypeEnum.ActivePoint);
             round.HandleComponentClick(Piece(board, x1, y1, ComponentClassTypeEnum.ActivePoint));
             round.HandleComponentClick(Piece(board, x2, y2, ComponentClassTypeEnum.EndPoint));
             if (degrees < 0)
@@ -151,9 +155,51 @@ namespace Hack1B2.Tests
             }
             else
             {
-                Assert.Equal(MathHelper.ToRadians(degrees), Assert.Single(board.BoardConnectors).fCurrentRotation);
+                inGameComponent beam = Assert.Single(board.BoardConnectors);
+                Assert.Equal(MathHelper.ToRadians(degrees), beam.fCurrentRotation);
                 Assert.Equal(GameState.GameWin, State(round));
+                // The beam plays its frames once and then keeps showing the last one.
+                for (int frame = 0; frame < 60; frame++)
+                    beam.Update(TestGame.Frame);
+                Assert.Equal(beam.AnimateScope - 1, beam.AnimateIndex);
             }
+        }
+
+        [Fact]
+        public void ATesterClickWhileALinkIsPendingLeavesItForTheNextPlayClick()
+        {
+            Hack_1 game = TestGame.Start();
+            Hack_1_Game round = TestGame.StartRound(game);
+            TestGame.Elapse(game, 8);
+            Map board = Board(round);
+            board.BoardComponents.Clear();
+            round.HandleComponentClick(Piece(board, 100, 100, ComponentClassTypeEnum.ActivePoint));
+            round.HandleComponentClick(Piece(board, 100, 200, ComponentClassTypeEnum.ActivePoint));
+            inGameComponent pending = Piece(board, 300, 100, ComponentClassTypeEnum.ActivePoint);
+            round.HandleComponentClick(pending);
+
+            TestGame.Set(round, "TestMode", true);
+            round.HandleComponentClick(board.BoardComponents[0]);
+            TestGame.Set(round, "TestMode", false);
+            round.HandleComponentClick(Piece(board, 300, 300, ComponentClassTypeEnum.EndPoint));
+            Assert.Equal(2, board.BoardConnectors.Count);
+        }
+
+        [Fact]
+        public void EscapeWithTheEditorOpenStillEndsTheRoundAtTheMenu()
+        {
+            Hack_1 game = TestGame.Start();
+            Hack_1_Game round = TestGame.StartRound(game);
+            TestGame.Elapse(game, 8);
+            TestGame.Key(Keys.E, true);
+            round.Update(TestGame.Frame);
+            TestGame.Key(Keys.E, false);
+            Assert.True(TestGame.Get<bool>(round, "_GameEditMode"));
+
+            TestGame.Escape(round);
+            TestGame.Elapse(game, 5);
+            TestGame.Elapse(game, 10);
+            Assert.True(TestGame.Get<MainMenu>(game, "Menu1").Enabled);
         }
 
         [Fact]

@@ -202,9 +202,8 @@ namespace Hack_1B2
             this._ComponentState = State;
             this._Colour = Colour;
 
-            // The box test uses _bb, while the point test uses _Location; the two are built
-            // differently.
-            _bb = new BoundingBox(new Vector3(Location, 0), new Vector3(TWidth, Height, 0));
+            // The box covers the same area as the point test: from _Location, one frame wide.
+            _bb = new BoundingBox(new Vector3(_Location, 0), new Vector3(_Location.X + TWidth, _Location.Y + Height, 0));
          }
 
         // This constructor is for ActivePoints that have colours and are rectangled. Not rotated, just drawn to a specific location from a spot on the line
@@ -216,7 +215,7 @@ namespace Hack_1B2
             this._Colour = Colour;
             this._DrawRect = DrawRect;
 
-            _bb = new BoundingBox(new Vector3(Location, 0), new Vector3(TWidth, Height, 0));
+            _bb = new BoundingBox(new Vector3(_Location, 0), new Vector3(_Location.X + TWidth, _Location.Y + Height, 0));
         }
 
         // This constructor is for ActivePoints that have colours and animations and are rectangled. Not rotated, just drawn to a specific location from a spot on a line,
@@ -316,12 +315,13 @@ namespace Hack_1B2
                     _AnimateIndex++; // we want to move to the next frame
 
                     // Check if we've gone past the end of the list
-                    if (_AnimateIndex > _AnimateScope) {
+                    if (_AnimateIndex >= _AnimateScope) {
                         // if specified, restart the sequence
                         if (!_Continuous) {
                             // Setting Disabled does not stop Update; callers must act on
-                            // ComponentState.
+                            // ComponentState. The last frame stays drawn for those that still draw.
                             _ComponentState = ComponentStateEnum.Disabled;
+                            _AnimateIndex = _AnimateScope - 1;
                         } else {
                             _AnimateIndex = 0;
                         }
@@ -564,9 +564,9 @@ namespace Hack_1B2
           _DrawLocation.X = value.X - (_CursorImage.Width / 2);
           _DrawLocation.Y = value.Y - (_CursorImage.Height / 2);
 
-          // Only Min follows the pointer; Max is fixed.
+          // The box is the 16x16 square the cursor is drawn in.
           bb.Min = new Vector3(_DrawLocation, 0);
-          bb.Max = new Vector3(16, 16 , 0);
+          bb.Max = new Vector3(_DrawLocation.X + 16, _DrawLocation.Y + 16 , 0);
         }
       }
       #endregion

@@ -169,7 +169,7 @@ namespace Hack_1B2
                     {
                         _GameEditMode = true;
                         // Detaching the run handler means the timer can no longer end the game
-                        // while the editor is open. Leaving edit mode does not re-attach it.
+                        // while the editor is open. Leaving edit mode attaches it again.
                         GT.TimesUp -= GameRunning;
                         GT.Visible = false;
                         GT.Enabled = false;
@@ -177,6 +177,9 @@ namespace Hack_1B2
                     else
                     {
                         _GameEditMode = false;
+                        GT.TimesUp += GameRunning;
+                        GT.Visible = true;
+                        GT.Enabled = true;
                     }
                 }
 
@@ -253,14 +256,14 @@ namespace Hack_1B2
                         spriteBatch.End();
                         break;
                     case GameState.GameWin:
-                        // The banners are drawn with blending off, so the alpha of 180 in the tint
-                        // has no fade effect here.
-                        spriteBatch.Begin(SpriteBlendMode.None);
+                        // The banners are alpha blended, so the alpha of 180 in the tint lets the
+                        // board show through.
+                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                         spriteBatch.Draw(Bypass_Win, new Vector2(0, 100), new Color(255, 255, 255, 180));
                         spriteBatch.End();
                         break;
                     case GameState.GameLost:
-                        spriteBatch.Begin(SpriteBlendMode.None);
+                        spriteBatch.Begin(SpriteBlendMode.AlphaBlend);
                         spriteBatch.Draw(Hack_Fail, new Vector2(200, 100), new Color(255, 255, 255, 180));
                         spriteBatch.End();
                         break;
@@ -449,10 +452,10 @@ namespace Hack_1B2
                 }  
             }
 
-            // A connector is only tried when at least two nodes have been clicked and the flag set
-            // on the previous safe click is still on. So on every other qualifying click, the flag
-            // is re-armed instead.
-            if (ClickedComponents.Count > 1 && compadded)
+            // A connector is only tried on a safe play click, when at least two nodes have been
+            // clicked and the flag set on the previous safe click is still on. So on every other
+            // safe click, the flag is re-armed instead.
+            if (ClickedComponents.Count > 1 && compadded && Safe)
             {
                 compadded = false;
                 #region goddam connections
@@ -592,7 +595,10 @@ namespace Hack_1B2
                     {
                         try
                         {
-                            Path.Add(Comp2, Comp1);
+                            if (Comp1.ComponentClass == ComponentClassTypeEnum.EndPoint || Comp2.ComponentClass == ComponentClassTypeEnum.ActivePoint)
+                                Path.Add(Comp1, Comp2);
+                            else
+                                Path.Add(Comp2, Comp1);
                             
                         }
                         catch
@@ -725,6 +731,8 @@ namespace Hack_1B2
             State = GameState.GameLost;
             ResultScreen = Result_Fail;
             Enabled = false;
+            // The editor turns the timer off; the result times need it on.
+            GT.Enabled = true;
             GT.Visible = false;
             GT.TimesUp -= DisplayStart;
             GT.TimesUp -= GameRunning;
