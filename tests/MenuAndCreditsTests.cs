@@ -83,10 +83,38 @@ namespace Hack1B2.Tests
             float start = TestGame.Get<float>(credits, "TitleVertStart");
             credits.Update(TestGame.Frame);
             Assert.Equal(start - 1.7f, TestGame.Get<float>(credits, "TitleVertStart"), 3);
+            Assert.Equal(2, TestGame.Get<Color>(credits, "NameColor").A);
 
             TestGame.Escape(credits);
             TestGame.Click(menu.Buttons[2]);
             Assert.Equal(new[] { "Developer", "Contributor", "Special Thanx" }, credits.CreditList.ConvertAll(c => c.CreditTitle));
+        }
+
+        [Fact]
+        public void FadingCreditsStackNameAndGroupBelowTheTitleAndFadeThemIn()
+        {
+            Hack_1 game = TestGame.Start();
+            Credits credits = TestGame.Get<Credits>(game, "Credit1");
+            game.SetupMainCredits();
+            credits.CreditStyle = Credits.CreditType.Fading;
+            credits.Start();
+            credits.Update(TestGame.Frame);
+            float title = TestGame.Get<float>(credits, "TitleVertCenter");
+            Assert.True(title < TestGame.Get<float>(credits, "NameVertCenter"));
+            Assert.True(TestGame.Get<float>(credits, "NameVertCenter") < TestGame.Get<float>(credits, "GroupVertCenter"));
+            Assert.Equal(2, TestGame.Get<Color>(credits, "NameColor").A);
+            Assert.Equal(2, TestGame.Get<Color>(credits, "GroupColor").A);
+        }
+
+        [Fact]
+        public void BottomRightButtonsStandInsideTheWindow()
+        {
+            Hack_1 game = TestGame.Start();
+            MainMenu menu = TestGame.Get<MainMenu>(game, "Menu1");
+            menu.MenuPosition = MainMenu.MenuPositionType.BottomRight;
+            menu.Start();
+            foreach (Button button in menu.Buttons)
+                Assert.Equal(game.Window.ClientBounds.Width, button.ButtonRect.Right);
         }
 
         [Fact]

@@ -249,17 +249,17 @@ namespace MainMenuComponent
                     CreditList[CurrentCredit].TitleFontColor.R, 
                     CreditList[CurrentCredit].TitleFontColor.G, 
                     CreditList[CurrentCredit].TitleFontColor.B, 
-                    GetColor(Tint));
+                    GetColor(1f - Tint / 255f));
                 NameColor = new Color(
                     CreditList[CurrentCredit].NameFontColor.R, 
                     CreditList[CurrentCredit].NameFontColor.G, 
                     CreditList[CurrentCredit].NameFontColor.B, 
-                    GetColor(Tint));
+                    GetColor(1f - Tint / 255f));
                 GroupColor = new Color(
                     CreditList[CurrentCredit].GroupFontColor.R, 
                     CreditList[CurrentCredit].GroupFontColor.G, 
                     CreditList[CurrentCredit].GroupFontColor.B,
-                    GetColor(Tint));
+                    GetColor(1f - Tint / 255f));
             }
             else
             {
@@ -270,6 +270,7 @@ namespace MainMenuComponent
                 }
                 //use the tint to fade the creditfont in and out
                 TitleColor = new Color(255, 255, 255, (int)(byte)Tint);
+                NameColor = GroupColor = TitleColor;
             }
 
             base.Update(gameTime);
@@ -355,12 +356,12 @@ namespace MainMenuComponent
 
             //vertical jsut below title to the middle
             NameHorzCenter = (ScreenWidth - NameFont.MeasureString("{0}", CreditList[i].CreditName)) / 2;
-            NameVertCenter = (ScreenHeight - (TitleVertCenter + TitleHeightInc)) / 2;
+            NameVertCenter = TitleVertCenter + TitleHeightEx;
             NameVertStart = TitleVertStart + TitleHeightEx;
 
             //vertical just below the name to the middle            
             GroupHorzCenter = (ScreenWidth - GroupFont.MeasureString("{0}", CreditList[i].CreditGroup)) / 2;
-            GroupVertCenter = (ScreenHeight - (NameVertCenter + TitleHeightInc)) / 2;
+            GroupVertCenter = NameVertCenter + TitleHeightEx;
             GroupVertStart = NameVertStart + TitleHeightEx;
         }
 

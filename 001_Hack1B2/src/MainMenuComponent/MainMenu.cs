@@ -77,7 +77,7 @@ namespace MainMenuComponent
             set { menuPosition = value; }
         }
 
-        private string backgroundImagePath = @"Content\Textures\chromed-sphere_background";
+        private string backgroundImagePath = @"Content\Textures\MainMenu_Light";
         public string BackgroundImagePath
         {
             get { return backgroundImagePath; }
@@ -174,9 +174,7 @@ namespace MainMenuComponent
                     ItemY = Game.Window.ClientBounds.Height - (CurrentButton.ButtonHeight * (Counter + 1));
                     break;
                 case MenuPositionType.BottomRight:
-                    // This offset from the right edge uses ButtonHeight, while TopRight uses
-                    // ButtonWidth.
-                    ItemX = Game.Window.ClientBounds.Width - CurrentButton.ButtonHeight;
+                    ItemX = Game.Window.ClientBounds.Width - CurrentButton.ButtonWidth;
                     ItemY = Game.Window.ClientBounds.Height - (CurrentButton.ButtonHeight * (Counter + 1));
                     break;
                 case MenuPositionType.TopRight:
@@ -285,9 +283,7 @@ namespace MainMenuComponent
 
             if (backgroundImagePath != "")
             {
-                // backgroundImagePath only acts as an on or off switch; a fixed texture is always
-                // loaded.
-                background = content.Load<Texture2D>(@"Content\Textures\MainMenu_Light");
+                background = content.Load<Texture2D>(backgroundImagePath);
             }
             
             for(int i=0; i<Buttons.Count; i++)
