@@ -101,9 +101,9 @@ namespace GameTimerComponent
         // TimeSpan.ToString gives "hh:mm:ss[.fffffff]", so characters 3 to 7 are "mm:ss". For
         // example, 00:45:30.250 gives "45:30".
         string TimeToShowFull = Test.ToString( ).Substring(3, 5);
-        string TimeToShowMilli = Test.Milliseconds.ToString( );
+        string TimeToShowMilli = Test.Milliseconds.ToString("000");
 
-        // Only the first two digits are kept, so 250 ms shows as "25".
+        // Only the first two of three digits are kept, so 250 ms shows as "25" and 50 ms as "05".
         if (TimeToShowMilli.Length > 2) {
           TimeToShowMilli = TimeToShowMilli.Substring(0, 2);
         }

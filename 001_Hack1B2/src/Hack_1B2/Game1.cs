@@ -151,6 +151,19 @@ namespace Hack_1B2
           Credit1.Start( );
           break;
 
+        case "CREDITS":
+          Credit1.CreditsExc += MenuReturn;
+
+          Audio1.PlaySound(GameSounds.MenuSelect, true);
+
+          SetupMainCredits( );
+
+          Menu1.Enabled = false;
+          Menu1.Visible = false;
+
+          Credit1.Start( );
+          break;
+
         case "HOW TO PLAY":
           Credit1.CreditsExc += MenuReturn;
 

@@ -143,9 +143,9 @@ namespace Hack_1B2
                 DisplaySave = true;
                 if (GameInput.Pfire == 1)
                 {
-                    // The same newmap instance is added on every Save click, so repeated saves put
-                    // duplicate references into maps.
-                    maps.Add(newmap);
+                    // newmap is added once, so repeated saves write it once.
+                    if (!maps.Contains(newmap))
+                        maps.Add(newmap);
                     MapManager.SaveMap(maps);
 
 
