@@ -346,7 +346,6 @@ namespace MainMenuComponent
             NameFont.Reset(spritebatch);
 
             int TitleHeightEx = TitleFont.LineHeight;
-            int TitleHeightInc = TitleHeightEx / 2;
 
             //vertical just below title to the middle            
             TitleHorzCenter = (ScreenWidth - TitleFont.MeasureString("{0}", CreditList[i].CreditTitle)) / 2;
