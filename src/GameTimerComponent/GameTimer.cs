@@ -21,7 +21,7 @@ namespace GameTimerComponent
     /// <summary>
     /// Defaults to one hour until StartTimer sets a value.
     /// </summary>
-    private TimeSpan Test = new TimeSpan(1, 0, 0);          // The time we count down from
+    private TimeSpan TimeLeft = new TimeSpan(1, 0, 0);          // The time we count down from
 
     SpriteBatch spritebatch;
     ContentManager m_content;
@@ -77,14 +77,14 @@ namespace GameTimerComponent
       if (this.Enabled) {        
         // Elapsed game time is subtracted each update, so the clock pauses while the component is
         // disabled.
-        Test -= gameTime.ElapsedGameTime;
+        TimeLeft -= gameTime.ElapsedGameTime;
 
         base.Update(gameTime);
 
         // TimesUp is raised on every update while enabled and at or below zero, until the timer is
         // stopped. A handler must be attached before enabling, since the event is invoked without
         // a null check.
-        if (Test <= new TimeSpan(0, 0, 0, 0, 0)) {
+        if (TimeLeft <= new TimeSpan(0, 0, 0, 0, 0)) {
           TimesUp();
         }
       }
@@ -100,8 +100,8 @@ namespace GameTimerComponent
 
         // TimeSpan.ToString gives "hh:mm:ss[.fffffff]", so characters 3 to 7 are "mm:ss". For
         // example, 00:45:30.250 gives "45:30".
-        string TimeToShowFull = Test.ToString( ).Substring(3, 5);
-        string TimeToShowMilli = Test.Milliseconds.ToString("000");
+        string TimeToShowFull = TimeLeft.ToString( ).Substring(3, 5);
+        string TimeToShowMilli = TimeLeft.Milliseconds.ToString("000");
 
         // Only the first two of three digits are kept, so 250 ms shows as "25" and 50 ms as "05".
         if (TimeToShowMilli.Length > 2) {
@@ -113,7 +113,7 @@ namespace GameTimerComponent
     }
 
     public void StartTimer(TimeSpan clock) {
-      Test = clock;
+      TimeLeft = clock;
     }
 
     public void StopTimer( ) {
@@ -128,7 +128,7 @@ namespace GameTimerComponent
     /// This can take the clock below zero; the next enabled update then raises TimesUp.
     /// </summary>
     public void LoseTime(TimeSpan time) {
-      Test -= time;
+      TimeLeft -= time;
     }
 
     public Texture2D Timerbackground {
