@@ -66,7 +66,7 @@ namespace Hack_1B2
         bool DrawLive = false;
         bool TestMode = false;
         BoundingBox SwitchBB;
-        Texture2D clickincT;
+        Texture2D SelectedImage;
         Texture2D DeadComponent;
         Texture2D ExplosionImage;
         Texture2D ConnectorImage;
@@ -307,7 +307,7 @@ namespace Hack_1B2
             GameCursor.CursorImage = InGameCursor;
             TestBBImage = content.Load<Texture2D>(@"Content\Components\Cursor_Select");
             GameCursor.CursorPos = new Vector2(GameInput.x, GameInput.y);
-            clickincT = content.Load<Texture2D>("Content/Components/Selected");
+            SelectedImage = content.Load<Texture2D>("Content/Components/Selected");
             DeadComponent = content.Load<Texture2D>("Content/Components/DeadComponent");
             ExplosionImage = content.Load<Texture2D>("Content/Components/Explosion");
             ConnectorImage = content.Load<Texture2D>("Content/Components/zbeam");
@@ -411,7 +411,7 @@ namespace Hack_1B2
                 {
                     //Perform Game function 
                     ClickedComponents.Add(inc);
-                    inGameComponent button = new inGameComponent("Selected", clickincT,
+                    inGameComponent button = new inGameComponent("Selected", SelectedImage,
                         new Rectangle((int)inc.Location.X + 45, (int)inc.Location.Y + 45, 15, 15), Color.White, 0, 1, 15.0f, true, false);
                     button.AnimateLimit = 0.5f;
                     CurrentMaps[CurrentLayer].AddEffect(button);
