@@ -75,7 +75,7 @@ namespace Hack_1B2{
                         break;
                     case "DOWN":
                         _location += new Vector2(0, 1f);
-                        if (_location.Y >= _MaxY + 25) { _DrawDirection = "LEFT"; _location -= new Vector2(000, 10f); } 
+                        if (_location.Y >= _MaxY + 25) { _DrawDirection = "LEFT"; _location -= new Vector2(0, 10f); } 
                         break;
                     case "LEFT":
                         // LEFT turns to UP when X reaches MinX without an offset, while the other

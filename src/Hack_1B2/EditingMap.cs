@@ -48,7 +48,6 @@ namespace Hack_1B2
         }
         public override void Update(GameTime gameTime, GameInput GameInput, BoundingBox GameCursor)
         {
-            bool flag;
             bool noCollision = true;
             fTotalElapsedTime += (float)gameTime.ElapsedGameTime.TotalSeconds;
             base.Update(gameTime, GameInput, GameCursor);
@@ -72,8 +71,7 @@ namespace Hack_1B2
                 foreach (inGameComponent inc in BoardComponents)
                 {
 
-                    flag = inc.CheckCollision(GameInput.x, GameInput.y);
-                    if (flag)
+                    if (inc.CheckCollision(GameInput.x, GameInput.y))
                         noCollision = false; //If this returns true, the object already exists in the board and should not be drawn again.
 
                 }
@@ -102,8 +100,7 @@ namespace Hack_1B2
                 foreach (inGameComponent inc in BoardComponents)
                 {
 
-                    flag = inc.CheckCollision(GameInput.x, GameInput.y);
-                    if (flag)
+                    if (inc.CheckCollision(GameInput.x, GameInput.y))
                     {
 
                         clickedItem = inc;

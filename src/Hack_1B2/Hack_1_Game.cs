@@ -138,7 +138,7 @@ namespace Hack_1B2
                 // The total adds whole milliseconds, so any frame after a reset gets past the 0.5
                 // threshold. This gate only blocks input in the same frame as a reset. Only the
                 // edit toggle resets the total, so fire presses are never delayed.
-                fTotalElapsedTime += (float)gameTime.ElapsedGameTime.Milliseconds;
+                fTotalElapsedTime += gameTime.ElapsedGameTime.Milliseconds;
                 // The tester switch is handled here before the map's own update. A click on the
                 // switch can also reach the map in the same frame.
                 if (GameInput.Pfire == 1 && fTotalElapsedTime >= 0.5f)
@@ -210,7 +210,7 @@ namespace Hack_1B2
                 //Draw the game
 
                 spriteBatch.Begin();
-                spriteBatch.Draw(GameBackground, default(Vector2), Color.White);
+                spriteBatch.Draw(GameBackground, Vector2.Zero, Color.White);
                 spriteBatch.End();
                 CurrentMaps[CurrentLayer].Draw(spriteBatch);
 
@@ -269,7 +269,7 @@ namespace Hack_1B2
                         break;
                     case GameState.Result:
                         spriteBatch.Begin();
-                        spriteBatch.Draw(ResultScreen, default(Vector2), Color.White);
+                        spriteBatch.Draw(ResultScreen, Vector2.Zero, Color.White);
                         spriteBatch.End();
                         break;
                 }
@@ -626,7 +626,6 @@ namespace Hack_1B2
         public bool TestConnectionOK()
         {
             Random r = new Random();
-            GameTime gt = new GameTime();
             if (r.Next() % 20 == 10)
             {
                 return false;

@@ -114,8 +114,7 @@ namespace Hack_1B2
                         && inc.ComponentState != ComponentStateEnum.InActive) //and the item can be clicked!
                     {
                         //check to see if the cursor and the inGameComponent have collided
-                        Boolean bit_collision = inc.CheckCollision(GameInput.x, GameInput.y);
-                        if (bit_collision == true) //there was a collision
+                        if (inc.CheckCollision(GameInput.x, GameInput.y)) //there was a collision
                         {
                             //Do something about the collision, has to do with the contact of the cursor to the componenet
                             CollisionBehaviour(inc); //call the collision behaviour function

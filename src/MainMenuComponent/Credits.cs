@@ -269,7 +269,7 @@ namespace MainMenuComponent
                     Tint += 1;
                 }
                 //use the tint to fade the creditfont in and out
-                TitleColor = new Color(255, 255, 255, (int)(byte)Tint);
+                TitleColor = new Color(255, 255, 255, Tint);
                 NameColor = GroupColor = TitleColor;
             }
 
@@ -398,7 +398,7 @@ namespace MainMenuComponent
                         TitleVertCenter = ScreenHeight;
                     }
                     TitleHorzCenter = (ScreenWidth / 2) - (CreditMapTexture.Width / 2);
-                    TitleColor = new Color(255, 255, 255, (int)(byte)1);
+                    TitleColor = new Color(255, 255, 255, 1);
                     Tint = 1;
                 }
             }

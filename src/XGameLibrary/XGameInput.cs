@@ -312,11 +312,11 @@ namespace XGameLibrary
                             // when the cursor is outside the window, and a zero-width window
                             // divides by zero, which for floats gives infinity or NaN rather than
                             // throwing.
-                            output = (float)mouseX.X / (float)( this.Game as Game ).Window.ClientBounds.Width;
+                            output = (float)mouseX.X / this.Game.Window.ClientBounds.Width;
                             break;
                         case XGameInput.XGameInputMouse.MouseY:
                             Microsoft.Xna.Framework.Input.MouseState mouseY = Microsoft.Xna.Framework.Input.Mouse.GetState();
-                            output = (float)mouseY.Y / (float)( this.Game as Game ).Window.ClientBounds.Height;
+                            output = (float)mouseY.Y / this.Game.Window.ClientBounds.Height;
                             break;
                         default:
                             break;
